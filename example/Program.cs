@@ -20,11 +20,12 @@ while ((line = Console.ReadLine()) != null)
         words = words[1..];
     }
     bool hold = words.Contains("hold");
+    string[] keys = words.Where(word => word != "hold").ToArray();
     for (int i = 0; i < times; i++)
     {
         frame++;
         Input.KeysDown.Clear();
-        Input.KeysDown.UnionWith(words.Where(word => word != "hold"));
+        Input.KeysDown.UnionWith(keys);
         player.Update();
         // The press is the first frame of a hold.
         player.SetControls(hold && !held, hold);

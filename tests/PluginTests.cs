@@ -34,7 +34,6 @@ namespace HoldAttack.Tests
             Input.KeysDown.UnionWith(keys);
             player.Update();
             player.SetControls(attack, attackHold);
-            Input.KeysDown.Clear();
             return player.m_attack;
         }
 
