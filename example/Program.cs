@@ -7,6 +7,7 @@ using UnityEngine;
 // As the loader does: create the plug-in and send it the engine's Awake message.
 typeof(Plugin).GetMethod("Awake", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Plugin(), null);
 var player = new Player(args.Length > 0 ? new ItemDrop.ItemData { m_dropPrefab = new GameObject(args[0]) } : null);
+Player.m_localPlayer = player;
 int frame = 0;
 bool held = false;
 string line;

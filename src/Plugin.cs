@@ -152,8 +152,13 @@ namespace HoldAttack
         [HarmonyPatch(typeof(Player), "Update")]
         private class Player_UpdateInput
         {
-            private static void Prefix()
+            private static void Prefix(Player __instance)
             {
+                // Update runs for every player loaded nearby; only the local player's reads the keys.
+                if (__instance != Player.m_localPlayer)
+                {
+                    return;
+                }
                 // Key names go straight to Input.GetKeyDown; "none" or an empty string disables
                 // the binding instead of being passed on.
                 if (ToggleKey.Value != "none" && ToggleKey.Value != "" && Input.GetKeyDown(ToggleKey.Value))

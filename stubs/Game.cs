@@ -8,6 +8,11 @@ public class Player
     private readonly ItemDrop.ItemData weapon;
 
     /// <summary>
+    /// The player this machine controls; the host sets it.
+    /// </summary>
+    public static Player m_localPlayer;
+
+    /// <summary>
     /// The attack value that SetControls last received.
     /// </summary>
     public bool m_attack;

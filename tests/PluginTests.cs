@@ -94,7 +94,10 @@ namespace HoldAttack.Tests
         public void ToggleKeyTurnsTheRepeatOffAndOn()
         {
             var player = new Player(null);
+            Player.m_localPlayer = player;
             Frame(player, false, true, "h");
+            // Another player loaded nearby runs Update on the same frame.
+            new Player(null).Update();
             Assert.Equal(0, FramesToSwing(player, true));
             Frame(player, false, true, "h");
             Assert.NotEqual(0, FramesToSwing(player, true));
@@ -110,6 +113,7 @@ namespace HoldAttack.Tests
         public void KeepAttackingKeySwingsWithTheButtonReleased()
         {
             var player = new Player(null);
+            Player.m_localPlayer = player;
             Frame(player, false, false, "k");
             Assert.NotEqual(0, FramesToSwing(player, false));
             Assert.Equal(26, FramesToSwing(player, false));
