@@ -154,7 +154,7 @@ namespace HoldAttack
         {
             private static void Prefix(Player __instance)
             {
-                // Update runs for every player loaded nearby; only the local player's reads the keys.
+                // Update runs for every player loaded nearby; only the local player's reads keys.
                 if (__instance != Player.m_localPlayer)
                 {
                     return;
