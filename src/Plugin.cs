@@ -54,7 +54,7 @@ namespace HoldAttack
             HammerDelay = Config.Bind<int>("Weapons", "HammerDelay", 30, "Delay when using hammer.");
 
 
-            var harmony = new Harmony("Melrorix.HoldAttack");
+            var harmony = new Harmony(PluginInfo.PLUGIN_ID);
             // Applies every [HarmonyPatch] class nested in this assembly, including the two below.
             harmony.PatchAll();
         }
